@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// z3 class blank
+public class Driver{
+
+} // end class Driver

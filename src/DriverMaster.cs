@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// z3 class blank
+public class DriverMaster : MonoBehaviour {
+
+} // end class DriverMaster
