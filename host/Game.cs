@@ -21,11 +21,13 @@ namespace Host {
       this.output = output;
     }
 
-    public void start(string dataDir) {
+    // edit, where given, changes the scene before it starts.
+    public void start(string dataDir, Action edit = null) {
       Time.reset();
       Input.reset();
       Application.persistentDataPath = dataDir;
       control = Scene.build();
+      edit?.Invoke();
       foreach (GameObject g in GameObject.roots) collect(g.transform);
       call("Awake");
       call("Start");

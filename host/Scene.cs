@@ -139,7 +139,7 @@ namespace Host {
       oi.heights = new Vector3(0, 1.5f, 0);
       cc.gameObject.layer = LayerMask.NameToLayer("Car");
       cc.screenName = label;
-      cc.motion.fore.limit = new Vector2(4, 6);
+      cc.motion.fore.limit = new Vector2(20, 6);
       cc.motion.turn.limit = new Vector2(0, 60);
       cc.stats.fuelNow = 30; cc.stats.fuelCapacity = 60; cc.stats.fuelConsumption = 0.04f;
       cc.stats.healthGear = 1; cc.stats.healthBody = 1; cc.stats.healthPower = 1;
