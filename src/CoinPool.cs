@@ -71,7 +71,8 @@ namespace TCar {
     private void processCoins(){
       show.freeCoinCount = coins.free.Count;
       show.usedCoinCount = coins.used.Count;
-      for (LinkedListNode<CoinControl> n = coins.used.First; n != null ; n = n.Next) {
+      for (LinkedListNode<CoinControl> n = coins.used.First, next; n != null ; n = next) {
+        next = n.Next;
         // Each used coin advances by Timing.dtime. Coins that reach Free are handed back to the
         // pool.
         n.Value.update(Timing.dtime);

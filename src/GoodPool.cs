@@ -61,7 +61,8 @@ namespace TCar {
     }
 
     private void processGoods(){
-      for (LinkedListNode<GoodControl> n = goods.used.First; n != null ; n = n.Next) {
+      for (LinkedListNode<GoodControl> n = goods.used.First, next; n != null ; n = next) {
+        next = n.Next;
         // Each used good advances by Timing.dtime. Goods that reach Free return to the pool.
         n.Value.update(Timing.dtime);
         if(n.Value.state == GoodState.Free){
