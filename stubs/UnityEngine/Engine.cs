@@ -39,17 +39,15 @@ namespace UnityEngine {
     public static float deltaTime => unscaledDeltaTime * timeScale;
     public static float time { get; private set; }
     public static float unscaledTime { get; private set; }
-    public static int frameCount { get; private set; }
     public static void step(float unscaledDt) {
       unscaledDeltaTime = unscaledDt;
       time += deltaTime;
       unscaledTime += unscaledDt;
-      ++frameCount;
     }
-    public static void reset() { timeScale = 1f; unscaledDeltaTime = time = unscaledTime = 0f; frameCount = 0; }
+    public static void reset() { timeScale = 1f; unscaledDeltaTime = time = unscaledTime = 0f; }
   }
 
-  public enum KeyCode { None, C, Space, Escape, Return, LeftArrow, RightArrow, UpArrow, DownArrow }
+  public enum KeyCode { None, C }
 
   // The host sets axes and keys; endFrame() clears the down/up edges after each frame.
   public static class Input {

@@ -6,24 +6,16 @@ namespace UnityEngine {
   public struct Vector2 {
     public float x, y;
     public Vector2(float x, float y) { this.x = x; this.y = y; }
-    public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-    public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-    public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator *(float d, Vector2 a) => a * d;
   }
 
   public struct Vector3 : IEquatable<Vector3> {
     public float x, y, z;
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-    public Vector3(float x, float y) : this(x, y, 0f) { }
     public static Vector3 zero => new Vector3(0, 0, 0);
-    public static Vector3 one => new Vector3(1, 1, 1);
     public static Vector3 up => new Vector3(0, 1, 0);
     public static Vector3 down => new Vector3(0, -1, 0);
-    public static Vector3 left => new Vector3(-1, 0, 0);
     public static Vector3 right => new Vector3(1, 0, 0);
     public static Vector3 forward => new Vector3(0, 0, 1);
-    public static Vector3 back => new Vector3(0, 0, -1);
     public float sqrMagnitude => x * x + y * y + z * z;
     public float magnitude => MathF.Sqrt(sqrMagnitude);
     public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
@@ -45,11 +37,6 @@ namespace UnityEngine {
     public static float Angle(Vector3 a, Vector3 b) {
       float d = MathF.Sqrt(a.sqrMagnitude * b.sqrMagnitude);
       return d < 1e-15f ? 0f : MathF.Acos(Mathf.Clamp(Dot(a, b) / d, -1f, 1f)) * Mathf.Rad2Deg;
-    }
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-    public static Vector3 MoveTowards(Vector3 cur, Vector3 target, float maxDelta) {
-      Vector3 d = target - cur; float m = d.magnitude;
-      return m <= maxDelta || m == 0f ? target : cur + d / m * maxDelta;
     }
   }
 
@@ -124,10 +111,6 @@ namespace UnityEngine {
       float d = MathF.Min(MathF.Abs(Dot(a, b)), 1f);
       return d > 1f - 1e-6f ? 0f : MathF.Acos(d) * 2f * Mathf.Rad2Deg;
     }
-    public static Quaternion Inverse(Quaternion q) {
-      float n = Dot(q, q);
-      return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-    }
 
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
       a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -151,12 +134,6 @@ namespace UnityEngine {
     public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
     public Color(float r, float g, float b) : this(r, g, b, 1f) { }
     public static Color white => new Color(1, 1, 1);
-    public static Color black => new Color(0, 0, 0);
-    public static Color clear => new Color(0, 0, 0, 0);
-    public static Color red => new Color(1, 0, 0);
-    public static Color green => new Color(0, 1, 0);
-    public static Color yellow => new Color(1, 0.92156863f, 0.015686275f);
-    public static Color gray => new Color(0.5f, 0.5f, 0.5f);
     public static Color Lerp(Color a, Color b, float t) {
       t = Mathf.Clamp01(t);
       return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
@@ -164,29 +141,20 @@ namespace UnityEngine {
   }
 
   public static class Mathf {
-    public const float PI = MathF.PI, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI, Epsilon = float.Epsilon;
+    public const float PI = MathF.PI, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
     public static float Abs(float f) => MathF.Abs(f);
-    public static int Abs(int i) => Math.Abs(i);
     public static float Min(float a, float b) => a < b ? a : b;
     public static int Min(int a, int b) => a < b ? a : b;
     public static float Max(float a, float b) => a > b ? a : b;
-    public static int Max(int a, int b) => a > b ? a : b;
-    public static float Max(params float[] v) { float m = v.Length > 0 ? v[0] : 0; foreach (float f in v) m = Max(m, f); return m; }
-    public static int Max(params int[] v) { int m = v.Length > 0 ? v[0] : 0; foreach (int i in v) m = Max(m, i); return m; }
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-    public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => Clamp(v, 0f, 1f);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float MoveTowards(float cur, float target, float maxDelta) =>
       Abs(target - cur) <= maxDelta ? target : cur + Sign(target - cur) * maxDelta;
     public static float Sin(float f) => MathF.Sin(f);
     public static float Cos(float f) => MathF.Cos(f);
     public static float Sqrt(float f) => MathF.Sqrt(f);
-    public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-    public static float Round(float f) => MathF.Round(f);
     public static float Floor(float f) => MathF.Floor(f);
     public static float Sign(float f) => f >= 0f ? 1f : -1f;
-    public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
     public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
   }
 

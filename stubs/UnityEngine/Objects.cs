@@ -10,15 +10,6 @@ namespace UnityEngine {
     protected internal Object CloneShallow() => (Object)MemberwiseClone();
 
     public static GameObject Instantiate(GameObject original) => GameObject.Copy(original, null);
-    public static T Instantiate<T>(T original) where T : Object {
-      if (original is GameObject g) return (T)(Object)Instantiate(g);
-      if (original is Component c) {
-        GameObject go = Instantiate(c.gameObject);
-        int i = c.gameObject.components.IndexOf(c);
-        return (T)(Object)go.components[i];
-      }
-      return (T)original.CloneShallow();
-    }
   }
 
   public class GameObject : Object {
@@ -97,7 +88,6 @@ namespace UnityEngine {
     internal Transform _parent;
     public Vector3 position { get; set; }
     public Quaternion rotation { get; set; } = Quaternion.identity;
-    public Vector3 localScale { get; set; } = Vector3.one;
     public Quaternion localRotation { get => rotation; set => rotation = value; }
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
     public Vector3 forward => rotation * Vector3.forward;
@@ -157,6 +147,4 @@ namespace UnityEngine {
 
   [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
   [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-  [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-  [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 }
