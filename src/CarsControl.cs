@@ -41,6 +41,10 @@ namespace TCar {
         CarControl cc = cars[i].cc;
         if (cc.taken && GameCon.mode == GameMode.InGame) {
           applyMover(cc);
+        } else {
+          // Nobody drives a car that is not taken, nor any car in the menu.
+          cc.devs.engine.pedal = 0.0f;
+          cc.motion.turn.speed = 0.0f;
         }
         CarAxis fore = cc.motion.fore;
         CarAxis turn = cc.motion.turn;

@@ -7,7 +7,10 @@ namespace TCar.Tests {
 
     [Fact]
     public void carSwitchWraps() {
-      Play p = new Play().playing().run("click car", "frames 2");
+      Play p = new Play().playing().run("axis Vertical 1", "frames 20", "click car", "frames 20");
+      // the car left behind stops, the taken one drives
+      Assert.Equal(0.0f, p.car(0).motion.fore.speed);
+      Assert.Equal(6.0f, p.car(1).motion.fore.speed);
       Assert.True(p.car(1).taken);
       Assert.False(p.car(0).taken);
       Assert.Equal("Selected Car: Blue Van", Play.head);
