@@ -50,7 +50,7 @@ namespace Host {
       if (w.Length == 2 && w[0] == "frames" && int.TryParse(w[1], out int n)) {
         frames(n);
         output.WriteLine(status());
-      } else if (w.Length == 3 && w[0] == "axis" && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float v)) {
+      } else if (w.Length == 3 && w[0] == "axis" && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float v) && v >= -1 && v <= 1) {
         Input.setAxis(w[1], v);
       } else if (w.Length == 3 && w[0] == "key" && w[1] == "c" && (w[2] == "down" || w[2] == "up")) {
         Input.setKey(KeyCode.C, w[2] == "down");

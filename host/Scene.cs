@@ -64,7 +64,7 @@ namespace Host {
       add<PersonControl>("Game/Persons/Ben");
       ObjectInfo home0 = home(0, "Green House", new Vector3(-10, 0, 20));
       home(1, "Red House", new Vector3(15, 0, -5));
-      TreeMaster trees = add<TreeMaster>("Game/Trees");
+      add<TreeMaster>("Game/Trees");
       add<TreeControl>("Game/Trees/Oak");
       ObjectInfo tree = info("Game/Trees/Oak", ObjectClass.None, ObjectType.LeafTree, "Old Oak", 1.0f, new Vector3(0, 0, 30));
       info("SceneStatic/ObjectSpool/CarMe", ObjectClass.Cars, ObjectType.CarMe, "My Car", 1.2f, Vector3.zero);

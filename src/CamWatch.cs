@@ -26,7 +26,8 @@ namespace TCar {
 
   /// <summary>
   /// The views of the follow camera: outside views, inside views and the look-back view.
-  /// Offsets are in the goal's frame (right, up, forward).
+  /// Offsets are in the goal's frame (right, up, forward): the look-back view sits in front of
+  /// the car, the outside views behind it.
   /// </summary>
   [System.Serializable]
   public class CamWatch {
@@ -39,12 +40,12 @@ namespace TCar {
       "Look Back", "Near", "Far", "High", "Inside Front", "Inside Back", "Inside Left", "Inside Right"
     };
     private static readonly Vector3[] offsets = {
-      new Vector3(0.0f, 1.5f, 6.0f), new Vector3(0.0f, 1.2f, 0.0f),
-      new Vector3(0.0f, 2.5f, 0.0f), new Vector3(0.0f, 6.0f, 0.0f),
+      new Vector3(0.0f, 1.5f, 6.0f), new Vector3(0.0f, 1.2f, -3.0f),
+      new Vector3(0.0f, 2.5f, -8.0f), new Vector3(0.0f, 6.0f, -5.0f),
       new Vector3(0.0f, 1.0f, 0.4f), new Vector3(0.0f, 1.0f, -0.4f),
       new Vector3(-0.3f, 1.0f, 0.0f), new Vector3(0.3f, 1.0f, 0.0f)
     };
-    private static readonly float[] distances = { 1.0f, 5.0f, 9.0f, 6.0f, 0.0f, 0.0f, 0.0f, 0.0f };
+    private static readonly float[] distances = { 1.0f, 1.0f, 1.0f, 1.0f, 0.0f, 0.0f, 0.0f, 0.0f };
     private static readonly float[] speeds = { 4.0f, 4.0f, 3.0f, 3.0f, 1.0f, 1.0f, 1.0f, 1.0f };
 
     private int outside = CamView.Near;

@@ -29,15 +29,19 @@ namespace TCar {
       return res;
     }
     /// <summary>
-    /// One more of the good's item in its slot, or in a free slot; false when the store is full.
+    /// One more of the good's item in its slot, or in a free or emptied slot; false when the
+    /// store is full.
     /// </summary>
     public bool loadGood(GoodControl gc) {
       StoreItem si = find(gc.item);
       if (si == null) {
-        if (ibrowse.count >= items.Length) {
+        for (int i = 0; si == null && i < ibrowse.count; i++) {
+          si = (items[i].count == 0) ? items[i] : null;
+        }
+        if (si == null && ibrowse.count >= items.Length) {
           return false;
         }
-        si = items[ibrowse.count++];
+        si ??= items[ibrowse.count++];
         si.icon = ItemMaster.itemControl(gc.item);
         si.count = 0;
         si.dumped = 0;

@@ -802,9 +802,10 @@ namespace TCar {
       // Speed ratio: |forward speed| / limit.y. Example: speed 12, limit.y 24 gives 0.5. A limit.y
       // of zero gives infinity or NaN, and MoveTowards then drains or corrupts the level.
       float engineStrss = Mathf.Abs (cc.motion.fore.speed)/ cc.motion.fore.limit.y;
-      float pedalStrss = cc.devs.engine.pedal;
-      // Equal weights keep csum in 0..1 only while the speed ratio and the pedal each stay in
-      // 0..1. Example: ratio 0.5, pedal 1 gives 0.75.
+      // The pedal runs from -1 to 1; its stress is its size, so reversing burns fuel too.
+      float pedalStrss = Mathf.Abs (cc.devs.engine.pedal);
+      // Equal weights keep csum in 0..1 while the speed ratio stays in 0..1. Example: ratio 0.5,
+      // pedal 1 or -1 gives 0.75.
       float csum = engineStrss * 0.5f + pedalStrss*0.5f; //max 1
       // The 0.25 factor means full stress drains a quarter of consumption per second. Example:
       // consumption 0.04, csum 1, dt 0.02 gives 0.0002 of the level per frame.

@@ -6,7 +6,7 @@ using System.Text.Json;
 using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine {
-  public enum LogType { Error, Assert, Warning, Log, Exception }
+  public enum LogType { Error, Warning, Log }
 
   public static class Debug {
     public static bool quiet; // tests: suppresses the printing only; logMessageReceived still fires
@@ -47,7 +47,7 @@ namespace UnityEngine {
     public static void reset() { timeScale = 1f; unscaledDeltaTime = time = unscaledTime = 0f; }
   }
 
-  public enum KeyCode { None, C }
+  public enum KeyCode { C }
 
   // The host sets axes and keys; endFrame() clears the down/up edges after each frame.
   public static class Input {
@@ -81,7 +81,7 @@ namespace UnityEngine {
     public Vector3 origin, direction;
     public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
   }
-  public struct RaycastHit { public Vector3 point; public float distance; public Collider collider; }
+  public struct RaycastHit { public Vector3 point; }
 
   // No physics here: a raycast never hits anything.
   public static class Physics {

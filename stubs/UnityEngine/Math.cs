@@ -8,7 +8,7 @@ namespace UnityEngine {
     public Vector2(float x, float y) { this.x = x; this.y = y; }
   }
 
-  public struct Vector3 : IEquatable<Vector3> {
+  public struct Vector3 {
     public float x, y, z;
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     public static Vector3 zero => new Vector3(0, 0, 0);
@@ -21,15 +21,9 @@ namespace UnityEngine {
     public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
     public static Vector3 operator *(float d, Vector3 a) => a * d;
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-    public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
-    public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-    public bool Equals(Vector3 o) => x == o.x && y == o.y && z == o.z;
-    public override bool Equals(object o) => o is Vector3 v && Equals(v);
-    public override int GetHashCode() => HashCode.Combine(x, y, z);
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
     public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
@@ -40,7 +34,7 @@ namespace UnityEngine {
     }
   }
 
-  public struct Quaternion : IEquatable<Quaternion> {
+  public struct Quaternion {
     public float x, y, z, w;
     public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
     public static Quaternion identity => new Quaternion(0, 0, 0, 1);
@@ -70,7 +64,6 @@ namespace UnityEngine {
         static float N(float r) { float d = Mathf.Repeat(r * Mathf.Rad2Deg, 360f); return d >= 360f ? 0f : d; }
         return new Vector3(N(ex), N(ey), N(ez));
       }
-      set => this = Euler(value);
     }
 
     public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
@@ -121,12 +114,6 @@ namespace UnityEngine {
       Vector3 u = new Vector3(q.x, q.y, q.z), t = 2f * Vector3.Cross(u, v);
       return v + q.w * t + Vector3.Cross(u, t);
     }
-    public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-    public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-    public bool Equals(Quaternion o) => x == o.x && y == o.y && z == o.z && w == o.w;
-    public override bool Equals(object o) => o is Quaternion q && Equals(q);
-    public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-    public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
   }
 
   public struct Color {
@@ -160,7 +147,6 @@ namespace UnityEngine {
 
   public static class Random {
     static System.Random rng = new System.Random();
-    public static void InitState(int seed) => rng = new System.Random(seed);
     public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
     public static float Range(float min, float max) => min + (max - min) * value;
     public static float value => (float)rng.Next(0, 16777217) / 16777216f;

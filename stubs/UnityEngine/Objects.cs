@@ -125,23 +125,20 @@ namespace UnityEngine {
   public class Camera : Behaviour { public int cullingMask { get; set; } = ~0; }
   public class Texture : Object { }
   public class Texture2D : Texture {
-    public int width, height;
-    public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    public Texture2D(int width, int height) { }
   }
   public class Material : Object { public Color color { get; set; } = Color.white; public Texture mainTexture { get; set; } }
   public class Renderer : Component {
     Material _material;
-    public bool enabled { get; set; } = true;
     public Material material { get => _material ??= new Material(); set => _material = value; }
   }
   public class Sprite : Object { }
   public class SpriteRenderer : Renderer { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; }
-  public class TextMesh : Component { public string text { get; set; } = ""; public Color color { get; set; } = Color.white; }
+  public class TextMesh : Component { public string text { get; set; } = ""; }
   public class AudioClip : Object { }
   // Nothing sounds: it keeps the names of the clips it was asked to play.
   public class AudioSource : Behaviour {
     public List<string> played = new List<string>();
-    public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
     public void PlayOneShot(AudioClip clip, float volumeScale) => played.Add(clip?.name);
   }
 

@@ -7,10 +7,13 @@ namespace TCar.Tests {
 
     [Fact]
     public void cameraFollowsTheDrivingCar() {
-      Play p = new Play().playing().run("axis Vertical 1", "frames 100");
+      // inside and back out while standing, then drive: the camera settles behind the car
+      Play p = new Play().playing().run("key c down", "frames 30", "key c up", "frames 5");
+      p.run("key c down", "frames 30", "key c up", "frames 200", "axis Vertical 1", "frames 100");
       Transform car = p.car(0).transform;
       Assert.True(car.position.z > 5.0f && Mathf.Abs(car.position.x) < 0.01f, car.position.ToString());
-      Assert.InRange(Vector3.Distance(Play.cam.position, car.position), watch.distance - 1.0f, watch.distance + 2.0f);
+      Assert.True(Play.cam.position.z < car.position.z, Play.cam.position + " " + car.position);
+      Assert.InRange(Vector3.Distance(Play.cam.position, car.position), 3.0f, 6.0f);
       Assert.True(Play.cam.position.y >= car.position.y + 1.0f);
       Assert.Equal(Play.cam.rotation, CameraControl.o.skyCam.transform.rotation);
       Vector3 deco = GameObject.Find("SceneDynamic/Decorator/Ground").transform.position;

@@ -11,7 +11,7 @@ namespace TCar.Tests {
       float level = 30.0f / 60.0f, pump = other.tank.pump.pos;
       for (int i = 0; i < 200; i++) {
         p.frame();
-        float csum = Mathf.Abs(cc.motion.fore.speed) / cc.motion.fore.limit.y * 0.5f + cc.devs.engine.pedal * 0.5f;
+        float csum = Mathf.Abs(cc.motion.fore.speed) / cc.motion.fore.limit.y * 0.5f + Mathf.Abs(cc.devs.engine.pedal) * 0.5f;
         level -= 0.04f * csum * 0.25f * Host.Game.frameTime;
       }
       Assert.Equal(level, cc.tank.fuel.level, 4);
@@ -20,6 +20,17 @@ namespace TCar.Tests {
       Assert.Equal(otherPos, other.transform.position);
       Assert.Equal(CarTankState.Consuming, other.tank.sm.stateC);
       Assert.Equal(pump, other.tank.pump.pos);
+
+      // reversing burns fuel too, down to an empty tank and no further
+      p.run("axis Vertical -1", "frames 20");
+      Assert.True(cc.tank.fuel.level < level);
+      cc.tank.setLevel(0.0001f);
+      p.run("frames 20");
+      Assert.Equal(0.0f, cc.tank.fuel.level);
+      // axes stay in -1..1
+      Assert.False(p.game.input("axis Vertical NaN"));
+      Assert.False(p.game.input("axis Vertical 5"));
+      Assert.Equal(-1.0f, cc.devs.engine.pedal);
     }
 
     [Fact]

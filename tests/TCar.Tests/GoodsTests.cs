@@ -67,6 +67,12 @@ namespace TCar.Tests {
       p.run("frames 30");
       Assert.Equal(GoodState.Free, gem.state);
       Assert.Equal(new[] { item }, goods.used);
+
+      // the emptied wand slot takes the shield left behind
+      p.run("click unload MagicWand", "frames 1");
+      Assert.Equal(GoodState.Free, item.state);
+      Assert.Equal(ItemType.KnightShield, store.items[1].icon.type);
+      Assert.Equal(1, store.items[1].count);
     }
 
     [Fact]
