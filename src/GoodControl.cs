@@ -34,7 +34,10 @@ namespace TCar {
     public void import(SaveGood o) {
       index = o.index;
       state = o.state;
-      setLook(GoodMaster.gm.lab.getGood(o.type));
+      GoodControl lab = GoodMaster.gm.lab.getGood(o.type);
+      if (lab != null) {
+        setLook(lab);
+      }
       transform.position = o.position;
       velocity = o.velocity;
       gob.SetActive(state != GoodState.Free);

@@ -25,6 +25,8 @@ namespace TCar.Save {
       imported = true;
       CameraControl.o.import(data.cam);
       CarMaster.import(data.selects);
+      // take(0) reselects the imported car: taken flags, names and camera goal.
+      CarMaster.selector.take(0);
       CarMaster.caim.import(data.aim);
       CoinPool.o.import(data.coinPool);
       GoodPool.o.import(data.goodPool);

@@ -11,14 +11,14 @@ namespace TCar.Tests {
 
     static SaveHeart heart(float value) => new SaveHeart { no = 1, value = value, fcount = 12, fival = 0.2f };
 
-    // A save as the game would write it: car 1 selected, a few coins, a good, two homes.
+    // A save as the game would write it: car 1 selected, a few coins, a never-used good, a landed good, two homes.
     static string saveDir() {
       SaveGame save = new SaveGame {
         cam = new SaveCam { tm = new SaveTm { position = new Vector3(1, 7, -3), rotation = Quaternion.Euler(20, 40, 0) } },
         selects = new SaveSelects { saveSeltor = new SaveSeltor { index = 1, index0 = 0, change = true } },
         aim = new SaveAim { pos = CarAimPos.isFar, pos0 = CarAimPos.isFar, leaves = true },
         coinPool = new SaveCoinPool { freeCoins = new SaveCoins { coins = coins(0, 1, 2, 4) }, usedCoins = new SaveCoins { coins = coins(3, 7) } },
-        goodPool = new SaveGoodPool { freeGoods = new SaveGoods { goods = new SaveGood[0] }, usedGoods = new SaveGoods { goods = new[] {
+        goodPool = new SaveGoodPool { freeGoods = new SaveGoods { goods = new[] { new SaveGood { index = 0 } } }, usedGoods = new SaveGoods { goods = new[] {
           new SaveGood { index = 5, state = GoodState.Landed, type = GoodType.GemStar5, position = new Vector3(9, 0, 9) } } } },
         homes = new SaveHomes { homes = new[] { new SaveHome { protect = 2, maintain = 1 }, new SaveHome { protect = 3, maintain = 3 } } },
         cars = new[] {
@@ -43,7 +43,7 @@ namespace TCar.Tests {
       Assert.Equal(CarAimPos.isFar, CarMaster.caim.pos);
       Assert.Equal(new[] { 0, 1, 2, 4 }, CoinPool.o.coins.free.Select(c => c.index));
       Assert.Equal(new[] { 3, 7 }, CoinPool.o.coins.used.Select(c => c.index));
-      Assert.Empty(GoodPool.o.goods.free);
+      Assert.Equal(0, GoodPool.o.goods.free.Single().index);
       GoodControl good = GoodPool.o.goods.used.Single();
       Assert.Equal((5, GoodType.GemStar5, GoodGroup.Gems), (good.index, good.type, good.group));
       Assert.Equal(new[] { (2, 1), (3, 3) }, HomeMaster.hcons.Select(h => (h.protect, h.maintain)));
@@ -52,6 +52,14 @@ namespace TCar.Tests {
       Assert.Equal((0.7f, 0.4f), (cc.health.gear.value, cc.health.body.value));
       Assert.Equal(CarTankState.Filling, cc.tank.sm.state);
       Assert.Equal(15, cc.stats.fuelNow);
+
+      // the imported car is the one driven, and the camera follows it
+      Vector3 car0 = p.car(0).transform.position;
+      p.run("axis Vertical 1", "frames 50");
+      Assert.True(cc.transform.position.z > 12.0f, cc.transform.position.ToString());
+      Assert.Equal(car0, p.car(0).transform.position);
+      Assert.Same(cc, CameraControl.o.goal.cc);
+      Assert.Equal("~ Blue Van ~", Play.text("Dialogs/Texter/Foot2"));
 
       cc.tank.fuel.level = 0.1f;
       p.run("frames 10", "click restart", "frames 5", "click play", "frames 5");
