@@ -36,7 +36,9 @@ namespace TCar {
       StoreItem si = find(gc.item);
       if (si == null) {
         for (int i = 0; si == null && i < ibrowse.count; i++) {
-          si = (items[i].count == 0) ? items[i] : null;
+          if (items[i].count == 0) {
+            si = items[i];
+          }
         }
         if (si == null && ibrowse.count >= items.Length) {
           return false;
