@@ -30,7 +30,7 @@ namespace TCar {
 		private static void updateTransforms() {
 			for(int j=0; j<shells.Count; ++j) {
 				ShellInfo s = shells[j];
-				if(s.dynamic && s.target != null) {
+				if(s != null && s.dynamic && s.target != null) {
 					s.alignTarget();
 				}
 			}
@@ -49,9 +49,9 @@ namespace TCar {
 			root.gameObject.GetComponent<ShellMaster>().shellInfos = shells.ToArray();
 		}
 		private static void shellAdd(int i, ShellInfo shell) {
+			shells.Add(shell);
 			if(shell != null) {
 				shell.init(i);
-				shells.Add(shell);
 
 				string n1 = shell.name;
 				string n2 = System.Enum.GetName(typeof(ShellType), i);

@@ -51,6 +51,17 @@ namespace TCar.Tests {
     }
 
     [Fact]
+    public void goodsBehindACollectedOneFallOnThatFrame() {
+      Play p = new Play().playing();
+      GoodControl before = drop(p, GoodType.GemStar5), gem = drop(p, GoodType.GemDiamond), after = drop(p, GoodType.GemStar5);
+      before.launch(before.transform.position + Vector3.up * 20, Vector3.zero);
+      after.launch(before.transform.position, Vector3.zero);
+      p.run("frames 30");
+      Assert.Equal(GoodState.Free, gem.state);
+      Assert.Equal(before.transform.position, after.transform.position);
+    }
+
+    [Fact]
     public void aFullStoreLeavesItemsButTakesGems() {
       Play p = new Play().playing();
       StoreControl store = p.car(0).store;

@@ -31,6 +31,16 @@ namespace TCar.Tests {
       GameObject.Find("SceneStatic/Shells/AimLock").name = "Lock";
       ShellMaster.init();
       Assert.Contains("ShellMaster: Differing Names (shell, shellType): Lock, AimLock", p.log);
+
+      // a child without a ShellInfo keeps its place: a later shell is found by its own index
+      Transform shells = GameObject.Find("SceneStatic/Shells").transform;
+      new GameObject("Spare").transform.parent = shells;
+      ShellInfo extra = new GameObject("Extra").AddComponent<ShellInfo>();
+      extra.transform.parent = shells;
+      ShellMaster.init();
+      Assert.Same(extra, ShellMaster.getShell((ShellType)extra.index));
+      p.run("click play", "frames 10", "click aim", "frames 2");
+      Assert.Equal(ObjectMaster.getMyAimInfo().gob.transform.position, at<ShellInfo>("SceneStatic/Shells/Lock").transform.position);
     }
 
     [Fact]
