@@ -164,8 +164,8 @@ namespace TCar {
 			// Inside views sit exactly at the offset point, skipping smoothing and the height
 			// clamp.
 			mainCam.transform.position = vi ? posm : pos;
-			float _ra = Vector3.Angle( mainCam.transform.forward, posr - pos );
-			if(_ra /  rotAngle >= 0.0f) {
+			float angle = Vector3.Angle( mainCam.transform.forward, posr - pos );
+			if(angle /  rotAngle >= 0.0f) {
 				// Rotation speed ramps by 0.001 per frame up to 0.05 and is never lowered here.
 				rotSpeed = Mathf.Clamp(rotSpeed + 0.001f, 0.0f, 0.05f);	// raise to pull it back slow but sure, increase = 0.001f;
 			}

@@ -10,7 +10,7 @@ namespace TCar{
     /// <summary>
     /// Parameterless init callback passed to Init.
     /// </summary>
-    public delegate void InitFoo();
+    public delegate void InitCallback();
 
     public static bool started = false;
     public static bool swapMode;
@@ -22,7 +22,7 @@ namespace TCar{
     /// <summary>
     /// Runs the callback at once. The name is only used for logging.
     /// </summary>
-    public static void Init(InitFoo init, string name){
+    public static void Init(InitCallback init, string name){
       if (logLevel > 0) {
         Debug.Log("GameCon.Init() " + name + "...");
       }

@@ -114,49 +114,49 @@ namespace TCar {
     /// Maps every GoodType to its lab good. None gives null.
     /// </summary>
     public GoodControl getGood(GoodType gt){
-      GoodControl cc = null;
+      GoodControl gc = null;
 
       if(gt == GoodType.ItemArmor){
-        cc = itemArmor;
+        gc = itemArmor;
       }
       if(gt == GoodType.ItemSword){
-        cc = itemSword;
+        gc = itemSword;
       }
       if(gt == GoodType.ItemWand){
-        cc = itemWand;
+        gc = itemWand;
       }
       if(gt == GoodType.ItemAxe){
-        cc = itemAxe;
+        gc = itemAxe;
       }
       if(gt == GoodType.ItemGold){
-        cc = itemGold;
+        gc = itemGold;
       }
       if(gt == GoodType.ItemHelmet){
-        cc = itemHelmet;
+        gc = itemHelmet;
       }
       if(gt == GoodType.ItemScroll){
-        cc = itemScroll;
+        gc = itemScroll;
       }
       if(gt == GoodType.ItemHeart){
-        cc = itemHeart;
+        gc = itemHeart;
       }
       if(gt == GoodType.ItemLamp){
-        cc = itemLamp;
+        gc = itemLamp;
       }
       if(gt == GoodType.ItemHat){
-        cc = itemHat;
+        gc = itemHat;
       }
       if(gt == GoodType.ItemShield){
-        cc = itemShield;
+        gc = itemShield;
       }
       if(gt == GoodType.GemDiamond){
-        cc = gemDiamond;
+        gc = gemDiamond;
       }
       if(gt == GoodType.GemStar5){
-        cc = gemStar5;
+        gc = gemStar5;
       }
 
-      return cc;
+      return gc;
     }
 
     /// <summary>

@@ -39,15 +39,15 @@ namespace TCar {
 
       for (int i = 0; i < o.freeGoods.goods.Length; i++) {
         SaveGood ss = o.freeGoods.goods[i];
-        GoodControl cc = goods.items[ss.index];
-        cc.import(ss);
-        goods.free.AddLast(cc);
+        GoodControl gc = goods.items[ss.index];
+        gc.import(ss);
+        goods.free.AddLast(gc);
       }
       for (int i = 0; i < o.usedGoods.goods.Length; i++) {
         SaveGood ss = o.usedGoods.goods[i];
-        GoodControl cc = goods.items[ss.index];
-        cc.import(ss);
-        goods.used.AddLast(cc);
+        GoodControl gc = goods.items[ss.index];
+        gc.import(ss);
+        goods.used.AddLast(gc);
       }
     }
 
@@ -90,13 +90,13 @@ namespace TCar {
       // Names run g001 to g032 for the default size.
       gob.name = "g" + (index + 1).ToString("000");
       gob.transform.parent = goods.transform;
-      GoodControl cc = gob.GetComponent<GoodControl>();
+      GoodControl gc = gob.GetComponent<GoodControl>();
 
-      cc.init(index);
-      cc.gob.SetActive(false);
-      cc.state = GoodState.Free;
+      gc.init(index);
+      gc.gob.SetActive(false);
+      gc.state = GoodState.Free;
 
-      return cc;
+      return gc;
     }
 
   } //end class GoodPool

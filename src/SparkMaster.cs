@@ -139,12 +139,12 @@ namespace TCar {
 				activate(0);
 			}
 
-			float PId2 = Mathf.PI * 2.0f / 3.0f;
+			float waveSpeed = Mathf.PI * 2.0f / 3.0f;
 			// Alpha of the x and y sprites follows sin(x*2π/3), scaled by 1.2 and clamped; it
 			// peaks near x=0.75 s and reaches 0 at x=1.5 s.
-			float sw = Mathf.Clamp01(Mathf.Sin(x * PId2) * 1.2f);
+			float sw = Mathf.Clamp01(Mathf.Sin(x * waveSpeed) * 1.2f);
 			// Orbit radius grows from 0.05 to 0.45 and back over the 1.5 second life.
-			float rr = 0.05f + Mathf.Clamp01(Mathf.Sin(x * PId2)) * 0.4f;
+			float rr = 0.05f + Mathf.Clamp01(Mathf.Sin(x * waveSpeed)) * 0.4f;
 			lpos.x = Mathf.Sin(this.rota.x) * rr;
 			lpos.y = Mathf.Sin(this.rota.y) * rr;
 			lpos.z = Mathf.Sin(this.rota.z) * rr;

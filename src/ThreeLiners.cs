@@ -757,13 +757,13 @@ namespace TCar {
 	filled = false;
 	// Each fill event adds a fixed 1/12 of the tank, whatever the frame time. Example: from level
 	// 0.2, ten events reach 1.0.
-	float dt = 1f/12f;
+	float step = 1f/12f;
 	// The clamp first lifts pos to at least 0.5, so every fill step visibly pushes the pump.
 	pump.pos = Mathf.Clamp (pump.pos, 0.5f, 10f);
 	// The push is strongest when the pump is low and fades to zero at pos 2. Example: pos 0.5
 	// gives vel 3, pos 1.5 gives vel 1.
 	pump.vel = Mathf.Clamp (2f - pump.pos, 0f, 2f) *2f;
-	fuel.level = Mathf.MoveTowards (fuel.level, 1f, dt);
+	fuel.level = Mathf.MoveTowards (fuel.level, 1f, step);
 	Sounds.play (Sound.FuelFillUp10);
       }
       else  if (!filled) {
@@ -777,14 +777,14 @@ namespace TCar {
     void pumpAnimate() {
       float dt = Timing.dtime;
       // Spring back toward zero: acceleration -35·pos, a semi-implicit Euler step (position first,
-      // then velocity from the old jerk).
-      float jerk = -pump.pos * 35f;
+      // then velocity from the old acceleration).
+      float accel = -pump.pos * 35f;
       // Stress is 1 at rest and grows 0.75 per pos unit. Example: pos 2 gives stress 2.5, a gauge
       // scale of (2.75, 2.0, 1).
       float stress =  1f + pump.pos * 0.75f;
 
         pump.pos = pump.pos + pump.vel * dt;
-	pump.vel = pump.vel + jerk * dt;
+	pump.vel = pump.vel + accel * dt;
       // The floor at zero stops the spring swinging below rest, so the pump only bulges outward.
       if (pump.pos < 0f) {pump.pos = 0f; pump.vel = 0f;}
 
@@ -801,12 +801,12 @@ namespace TCar {
       float consMod = 0.25f;
       // Speed ratio: |forward speed| / limit.y. Example: speed 12, limit.y 24 gives 0.5. A limit.y
       // of zero gives infinity or NaN, and MoveTowards then drains or corrupts the level.
-      float engineStrss = Mathf.Abs (cc.motion.fore.speed)/ cc.motion.fore.limit.y;
+      float engineStress = Mathf.Abs (cc.motion.fore.speed)/ cc.motion.fore.limit.y;
       // The pedal runs from -1 to 1; its stress is its size, so reversing burns fuel too.
-      float pedalStrss = Mathf.Abs (cc.devs.engine.pedal);
+      float pedalStress = Mathf.Abs (cc.devs.engine.pedal);
       // Equal weights keep csum in 0..1 while the speed ratio stays in 0..1. Example: ratio 0.5,
       // pedal 1 or -1 gives 0.75.
-      float csum = engineStrss * 0.5f + pedalStrss*0.5f; //max 1
+      float csum = engineStress * 0.5f + pedalStress*0.5f; //max 1
       // The 0.25 factor means full stress drains a quarter of consumption per second. Example:
       // consumption 0.04, csum 1, dt 0.02 gives 0.0002 of the level per frame.
       float cval = fuel.consumption * csum * consMod * dt;
