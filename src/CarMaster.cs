@@ -121,12 +121,7 @@ namespace TCar {
     }
 
     public static bool unloadItem(ItemType type) {
-      StoreControl strCon = selector.getMyCar().cc.store;
-
-      bool success;
-      success = strCon.unloadItem(type);
-
-      return success;
+      return selector.getMyCar().cc.store.unloadItem(type);
     }
 
     /// <summary>
@@ -340,7 +335,7 @@ namespace TCar {
       // Wraps forward: with 4 cars, index 3 plus 1 gives 0. C# % keeps the sign, so index plus
       // delta must not be negative.
       index = ((index + delta)%cars.Count);
-      change = (index != index0) ? true : false;
+      change = (index != index0);
     }
 
   } // end class CarSelector

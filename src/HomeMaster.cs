@@ -44,8 +44,7 @@ namespace TCar {
 		public static HomeControl getAimHome() {
 			ObjectInfo oi = ObjectMaster.getMyAimInfo();
 			// Returns null whenever the current aim is not a house; callers must check before use.
-			HomeControl hc = oi.oclass == ObjectClass.Houses ? (HomeControl)oi.ocon : null;
-			return hc;
+			return oi.oclass == ObjectClass.Houses ? (HomeControl)oi.ocon : null;
 		}
 
 		// ---

@@ -14,12 +14,10 @@ namespace TCar {
 			inloadSprites();
 		}
 		public static IconControl getIcon(IconType t) {
-			int i = (int)t;
-			return icons[i];
+			return icons[(int)t];
 		}
 		public static Sprite getSpriteOf(IconType t) {
-			int i = (int)t;
-			return icons[i].sprite;
+			return icons[(int)t].sprite;
 		}
 
 		// ---

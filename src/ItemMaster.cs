@@ -16,8 +16,7 @@ namespace TCar {
 			itemNone = itemControl( ItemType.None );
 		}
 		public static ItemControl itemControl(ItemType t) {
-			int i = (int)t;
-			return items[i];
+			return items[(int)t];
 		}
 
 		// ---

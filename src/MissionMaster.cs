@@ -17,8 +17,7 @@ namespace TCar {
 			missionNone = missionControl( MissionType.None );
 		}
 		public static MissionControl missionControl(MissionType t) {
-			int i = (int)t;
-			return missions[i];
+			return missions[(int)t];
 		}
 
 		// ---

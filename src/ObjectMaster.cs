@@ -185,8 +185,7 @@ namespace TCar {
 		}
 		private ObjectInfo getObjectInfo(Collider c) {
 			// returns the ObjectInfo of the collider's object or of its parents
-			ObjectInfo oi = c.gameObject.GetComponentInParent<ObjectInfo>();
-			return oi;
+			return c.gameObject.GetComponentInParent<ObjectInfo>();
 		}
 		private void delog(int m) {
 			string How = "ObjectMaster.selectObjectDoubleTap() DoubleClick registered... ";

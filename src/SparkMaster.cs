@@ -158,7 +158,7 @@ namespace TCar {
 		}
 
 		void activate(int a) {
-			this.go.SetActive(a > 0 ? true : false);
+			this.go.SetActive(a > 0);
 		}
 	}
 }
